@@ -14,8 +14,8 @@ namespace BraneLia.CimLib.AuthorizeNet
     {
         //--------------------------------------------------------------------
         internal CimUpdateCustomerProfileRequest(
-            CimLib.Interfaces.ICimService service
-            , CimLib.Interfaces.ICimRequest parent
+            Interfaces.ICimService service
+            , Interfaces.ICimRequest parent
             , CimLibObjectBase requestingObject
             , CimServiceRequestType requestType
             ) : base(service, parent, requestingObject, requestType)

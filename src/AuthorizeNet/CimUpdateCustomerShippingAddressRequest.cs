@@ -16,8 +16,8 @@ namespace BraneLia.CimLib.AuthorizeNet
     {
         //--------------------------------------------------------------------
         internal CimUpdateCustomerShippingAddressRequest(
-            CimLib.Interfaces.ICimService service
-            , CimLib.Interfaces.ICimRequest parent
+            Interfaces.ICimService service
+            , Interfaces.ICimRequest parent
             , CimLibObjectBase requestingObject
             , CimServiceRequestType requestType
             ) : base(service, parent, requestingObject, requestType)

@@ -19,8 +19,8 @@ namespace BraneLia.CimLib.AuthorizeNet
         // internal methods
         //--------------------------------------------------------------------
         internal CimValidateCustomerPaymentProfileRequest(
-            CimLib.Interfaces.ICimService service
-            , CimLib.Interfaces.ICimRequest parent
+            Interfaces.ICimService service
+            , Interfaces.ICimRequest parent
             , CimLibObjectBase requestingObject
             , CimServiceRequestType requestType
             ) : base(service, parent, requestingObject, requestType)

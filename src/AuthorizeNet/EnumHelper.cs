@@ -131,8 +131,8 @@ namespace BraneLia.CimLib.AuthorizeNet
                 textMaps.Add( PropertyId.PaymentProfile_CustomerType, tmp3 );
 
                 EnumTextValues tmp4 = new EnumTextValues();
-                tmp4.Add( (int)ValidationMode.LiveMode, "liveMode" );
-                tmp4.Add( (int)ValidationMode.TestMode, "testMode" );
+                tmp4.Add( (int)ValidationMode.liveMode, "liveMode" );
+                tmp4.Add( (int)ValidationMode.testMode, "testMode" );
                 tmp4.Add( (int)ValidationMode.None, "none" );
                 textMaps.Add( PropertyId.CustomerProfile_ValidationMode, tmp4 );
                 textMaps.Add( PropertyId.PaymentProfile_ValidationMode, tmp4 );

@@ -8,7 +8,7 @@ namespace BraneLia.CimLib.Common
     /// </summary>
     class XmlTagToPropertyIdDictionary : InitializableDictionary<string, PropertyId>
     {
-        internal XmlTagToPropertyIdDictionary(KeyValuePair<string, PropertyId>[] initialValues)
+        internal XmlTagToPropertyIdDictionary(params KeyValuePair<string, PropertyId>[] initialValues)
             : base(initialValues)
         {
         }

@@ -234,7 +234,7 @@ namespace BraneLia.CimLib.Internal {
         // an object, so the payment profile is looked up only when that fetch had no errors.
         // ClearLastResponse above makes a null here mean no request was made.
         if ((this.lastResponse == null) || (((this.lastResponse != null) && !this.lastResponse.ErrorsOccurred))) {
-          profile = this.PaymentProfilesInternal.GetPaymentProfile(customerProfile, paymentProfileId);
+          profile = PaymentProfilesInternal.GetPaymentProfile(customerProfile, paymentProfileId);
         }
       }
       return profile;
@@ -256,7 +256,7 @@ namespace BraneLia.CimLib.Internal {
         // Same rule as in GetPaymentProfile: skip the address lookup if fetching the customer
         // reported an error.
         if ((this.lastResponse == null) || (((this.lastResponse != null) && !this.lastResponse.ErrorsOccurred))) {
-          address = this.CustomerAddressesInternal.GetCustomerAddress(customerProfile, addressId);
+          address = CustomerAddressesInternal.GetCustomerAddress(customerProfile, addressId);
         }
       }
       return address;

@@ -19,7 +19,7 @@ namespace BraneLia.CimLib.Internal
 
         private string id = string.Empty;
 
-        private CimServiceRequestType requestType = CimServiceRequestType.None;
+        private CimServiceRequestType requestType = CimServiceRequestType.Unknown;
 
         private CimApi.ICimRequest request;
 
@@ -114,7 +114,7 @@ namespace BraneLia.CimLib.Internal
         {
             get
             {
-                return this.GetValue<string>(BraneLia.CimLib.Common.PropertyId.General_ReferenceId, string.Empty);
+                return this.GetValue(BraneLia.CimLib.Common.PropertyId.General_ReferenceId, string.Empty);
             }
             set
             {
@@ -343,7 +343,7 @@ namespace BraneLia.CimLib.Internal
         /// Create and initialize a Request object of type requestType
         /// for the object.
         /// </summary>
-        internal virtual CimApi.ICimRequest GetRequest(BraneLia.CimLib.Common.CimServiceRequestType requestType)
+        internal virtual CimApi.ICimRequest GetRequest(CimServiceRequestType requestType)
         {
             // The request is built first and then filled from this object's properties. This order
             // lets SetObjectRequestProperties overwrite the authentication values set in
@@ -367,7 +367,7 @@ namespace BraneLia.CimLib.Internal
             // Create, Update or Unknown. It also overwrites the stored request type with the
             // resolved one.
             CimServiceRequestType requestType = this.RequestType;
-            if (requestType != CimServiceRequestType.None)
+            if (requestType != CimServiceRequestType.Unknown)
             {
                 //submit the request, which may have multiple dependent children objects.
                 CimApi.ICimRequest request = this.GetRequest(requestType);

@@ -1,4 +1,4 @@
-namespace BraneLia.CimLib.Internal
+namespace BraneLia.CimLib.Common
 {
     /// <summary>
     /// Local change state of an object; Unknown is 0, so a new default value means no recorded

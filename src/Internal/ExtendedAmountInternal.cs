@@ -83,7 +83,7 @@ namespace BraneLia.CimLib.Internal
 
         internal void Clear()
         {
-            base.Clear();
+            base.ClearProperties();
             userData = Defaults.UserData;
         }
         #endregion

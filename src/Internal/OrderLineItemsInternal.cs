@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using BraneLia.CimLib;
-using BraneLia.CimLib.Exceptions;
 using BraneLia.CimLib.Interfaces;
 
 namespace BraneLia.CimLib.Internal

@@ -31,7 +31,7 @@ namespace BraneLia.CimLib.Internal
         if (null != parent)
         {
           CustomerProfileInternal p = parent as CustomerProfileInternal;
-          if ((null != p) && ((p.LoadState == CimObjectLoadState.NewModified) || (p.LoadState == CimObjectLoadState.NewUnmodified)))
+          if ((null != p) && ((p.LoadState == CimObjectLoadState.NewModified) || (p.LoadState == CimObjectLoadState.Empty)))
           {
             suspendSubmitOnAdd = true;
           }
