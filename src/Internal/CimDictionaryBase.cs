@@ -315,6 +315,18 @@ namespace BraneLia.CimLib.Internal
             }
         }
 
+        /// <summary>
+        /// Gives an item created along with its parent its gateway id: the item is keyed by that
+        /// id from then on and is in sync with the gateway.
+        /// </summary>
+        internal void SetGatewayId(TValue item, string id)
+        {
+            CimObjectBase<TValue> typedInternal = (CimObjectBase<TValue>)item.Internal;
+            ChangeItemKey(item, id);
+            typedInternal.Id = id;
+            typedInternal.LoadState = CimObjectLoadState.LiveInSync;
+        }
+
         internal bool RemoveFromWrappedDictionary(string id)
         {
             // Goes through RemoveItem, so removing by id also issues the gateway delete.

@@ -372,9 +372,9 @@ namespace BraneLia.CimLib.Internal
                 //submit the request, which may have multiple dependent children objects.
                 CimApi.ICimRequest request = this.GetRequest(requestType);
 
-                // A parentless object passes a null wrapper, because default(PublicType) is null
-                // for a class type.
-                CimLibObjectBase wrapper = this.parent == null ? default(PublicType) : this.parent.Wrapper<PublicType>();
+                // The object's own wrapper is the requestor, so a gateway error names it as its
+                // source.
+                CimLibObjectBase wrapper = this.Wrapper<PublicType>();
                 response = this.cimLibInternal.SubmitRequest(wrapper, request, this.uniqueId);
                 
                 // On a gateway error the load state is left unchanged and the response is
@@ -586,8 +586,9 @@ namespace BraneLia.CimLib.Internal
                                     {
                                         // Each assignment goes through the child's Id setter and
                                         // runs its IdSet transition, which throws if that child's
-                                        // state rejects an id.
-                                        cp.PaymentProfiles[i].Id = validateResponse.PaymentProfileIds[i];
+                                        // state rejects an id; the collection then keys the child
+                                        // by that id, and the child is in sync with the gateway.
+                                        cp.PaymentProfiles.Wrapped.SetGatewayId(cp.PaymentProfiles[i], validateResponse.PaymentProfileIds[i]);
                                     }
 
                                     if (validateResponse.ShippingAddressIds.Count != cp.ShipToAddresses.Count)
@@ -596,7 +597,7 @@ namespace BraneLia.CimLib.Internal
                                     }
                                     for (int i = 0; i < validateResponse.ShippingAddressIds.Count; i++)
                                     {
-                                        cp.ShipToAddresses[i].Id = validateResponse.ShippingAddressIds[i];
+                                        cp.ShipToAddresses.Wrapped.SetGatewayId(cp.ShipToAddresses[i], validateResponse.ShippingAddressIds[i]);
                                     }
                                 }
                             }

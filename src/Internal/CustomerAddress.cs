@@ -272,8 +272,9 @@ namespace BraneLia.CimLib.Internal
         #region public methods
 
         /// <summary>
-        /// While the parent profile is NewModified or LiveInSync, the add is not submitted to the
-        /// gateway. The flag is always reset in finally, so one insert never affects the next.
+        /// While the parent profile is Empty or NewModified, not yet on the gateway, the add is not
+        /// submitted: the address is created with the parent. The flag is always reset in finally, so
+        /// one insert never affects the next.
         /// </summary>
         protected override void InsertItem(int index, CustomerAddress item)
         {
@@ -285,7 +286,7 @@ namespace BraneLia.CimLib.Internal
                     CustomerProfileInternal parentProfile = parent as CustomerProfileInternal;
                     if (parentProfile != null &&
                                 ((CimObjectLoadState.NewModified == parentProfile.LoadState) ||
-                                 (CimObjectLoadState.LiveInSync == parentProfile.LoadState)))
+                                 (CimObjectLoadState.Empty == parentProfile.LoadState)))
                     {
                         suspendSubmitOnAdd = true;
                     }

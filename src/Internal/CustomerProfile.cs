@@ -137,24 +137,21 @@ namespace BraneLia.CimLib.Internal
         } // RefreshFromGateway
 
         /// <summary>
-        /// Both SubmitPaymentRequest overloads always return null after loading.
+        /// Both SubmitPaymentRequest overloads charge this profile as CimLib.SubmitPayment does;
+        /// without a payment profile id the one with the lowest id is charged.
         /// </summary>
         public GatewayResponse SubmitPaymentRequest(decimal amount)
         {
             MaybeLoad();
 
-            GatewayResponse result = null;
-
-            return result;
+            return cimLibInternal.SubmitPayment(Id, amount);
         }
 
         public GatewayResponse SubmitPaymentRequest(string paymentProfileId, decimal amount)
         {
             MaybeLoad();
 
-            GatewayResponse result = null;
-
-            return result;
+            return cimLibInternal.SubmitPayment(Id, paymentProfileId, amount);
         }
 
         public PaymentRequest CreatePaymentRequest(string paymentProfileId)

@@ -8,7 +8,7 @@ namespace BraneLia.CimLib.Internal
   /// <summary>
   /// Internal class for submitting payment requests
   /// </summary>
-  internal class PaymentRequestInternal : CimObjectBase<PaymentProfile>
+  internal class PaymentRequestInternal : CimObjectBase<PaymentRequest>
   {
     private PaymentProfile paymentProfile;
     private CustomerAddress shipToAddress;
@@ -440,6 +440,15 @@ namespace BraneLia.CimLib.Internal
     public void Reset()
     {
       response = null;
+    }
+
+    /// <summary>
+    /// Submits the request and keeps the gateway's response in Response.
+    /// </summary>
+    internal new GatewayResponse Submit()
+    {
+      response = base.Submit();
+      return response;
     }
 
     public override GatewayResponse RefreshFromGateway()
