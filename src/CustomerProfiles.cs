@@ -109,6 +109,14 @@ namespace BraneLia.CimLib
 			Add(item);
 		}
 
+		/// <summary>
+		/// Creates a profile with these values on the gateway and adds it; returns its id.
+		/// </summary>
+		public string AddNew(string merchantCustomerId, string description, string email)
+		{
+			return Wrapped.AddNew(merchantCustomerId, description, email);
+		}
+
 		public void Clear()
 		{
 			Wrapped.Clear();

@@ -1,8 +1,8 @@
 /*
  * Builds the create-payment-profile request body. After the base writes merchant authentication,
  * it adds the reference id and the customer profile id, then wraps the shared profile content in a
- * paymentProfile element. ContainsDirectResponse reports whether a direct response is expected,
- * which depends on the validation mode stored in Values.
+ * paymentProfile element, then the validation mode. ContainsDirectResponse reports whether a
+ * direct response is expected, which depends on the validation mode stored in Values.
  */
 using System.Xml;
 using BraneLia.CimLib.Common;
@@ -54,6 +54,9 @@ namespace BraneLia.CimLib.AuthorizeNet
 
             // Append the payment profile object
             nodeParent.AppendChild(nodePaymentProfile);
+
+            // The validation mode, which decides whether the reply carries a direct response
+            AppendValueElement(nodeParent, PropertyId.PaymentProfile_ValidationMode, ref elementAppended);
         }
 
         /// <summary>

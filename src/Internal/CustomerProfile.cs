@@ -381,8 +381,8 @@ namespace BraneLia.CimLib.Internal
         #region public methods
 
         /// <summary>
-        /// The profile is submitted before it is added to the collection. Add may submit it again;
-        /// the returned Id is whatever the gateway assigned.
+        /// Add submits the new profile and adds it once the gateway has created it; the returned
+        /// Id is whatever the gateway assigned, empty when it refused the profile.
         /// </summary>
         public string AddNew(string merchantCustomerId, string description, string email)
         {
@@ -392,7 +392,6 @@ namespace BraneLia.CimLib.Internal
             newCustomer.Description = description;
             newCustomer.Email = email;
 
-            newCustomer.Wrapped.Submit();
             Add(newCustomer);
 
             return newCustomer.Id;
@@ -423,7 +422,9 @@ namespace BraneLia.CimLib.Internal
 
                 if (lazyLoad)
                 {
-                    CustomerProfileInternal cusProfileInternal = CreateNew(CimLibPublic, CimServiceRequestVerb.Get) as CustomerProfileInternal;
+                    // No fixed verb: the profile's state decides it, a get while only its id is
+                    // known and an update once it is loaded and changed.
+                    CustomerProfileInternal cusProfileInternal = CreateNew(CimLibPublic, CimServiceRequestVerb.Unknown) as CustomerProfileInternal;
                     if (null != cusProfileInternal)
                     {
                         newCus = cusProfileInternal.Wrapper<CustomerProfile>();

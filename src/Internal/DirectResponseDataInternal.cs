@@ -176,7 +176,7 @@ namespace BraneLia.CimLib.Internal
             }
             else
             {
-                string[] tokenArray = responseText.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] tokenArray = responseText.Split(new char[] { ',' }, StringSplitOptions.None);
 
                 tokens.AddRange(tokenArray);
             }
