@@ -221,9 +221,9 @@ namespace BraneLia.CimLib.Common
             XPathNavigator resultNav = GetNavigatorFromXPath(nav, mgr, xpath);
             if (resultNav != null)
             {
-                // InnerXml keeps markup and entity escapes, so a node whose text holds "&" comes
-                // back as "&amp;", and any child elements come back as XML text.
-                xpathResult = resultNav.InnerXml;
+                // Value is the node's text with entity escapes resolved, so a node whose text
+                // holds "&" comes back as "&"; child elements give only their text.
+                xpathResult = resultNav.Value;
             }
 
             return xpathResult;

@@ -124,8 +124,8 @@ namespace BraneLia.CimLib.Internal
         {
             foreach (var li in this)
             {
-                // Each item writes its own fields, in list order.
-                li.Wrapped.SetRequestProperties(request);
+                // Each item adds its own line item request, in list order.
+                li.Wrapped.SetObjectRequestProperties(request);
             }
         }
 

@@ -473,13 +473,19 @@ namespace BraneLia.CimLib.Internal
         request.SetMetaValue(MetaValueId.TransactionCustomFields, customFields);
       }
 
+      // The shipping address chosen through ShipTo or ShipToId goes by its id.
+      if (shipToAddress != null && !string.IsNullOrEmpty(shipToAddress.Id))
+      {
+        request.SetProperty(PropertyId.PaymentRequest_ShippingAddressId, shipToAddress.Id);
+      }
+
       // The children are written after the request's own properties, in this fixed order: line
       // items, duty, freight, tax.
       SetRequestProperties(request);
       orderLineItems.Wrapped.SetRequestProperties(request);   // Order: Required for CIM Transaction type requests - odd since it's not meta data
-      duty.Wrapped.SetRequestProperties(request);
-      freight.Wrapped.SetRequestProperties(request);
-      tax.Wrapped.SetRequestProperties(request);
+      duty.Wrapped.SetObjectRequestProperties(request);
+      freight.Wrapped.SetObjectRequestProperties(request);
+      tax.Wrapped.SetObjectRequestProperties(request);
     }
 
     internal override void RemoveFromContainedDictionaries()
