@@ -81,6 +81,19 @@ namespace BraneLia.CimLib.Tests
         }
 
         [Fact]
+        public void LoadStateRulesRefuseWhatTheGatewayCannotTake()
+        {
+            CimLib cimLib = Gateway.NewCimLib();
+            CustomerProfile profile = Gateway.NewStoredProfile(cimLib, "rules-1");
+
+            Assert.Null(cimLib.CreateCustomerProfile().Save());
+            Assert.Throws<CimLibInvalidOperationException>(() => cimLib.CustomerProfiles.Add(cimLib.GetCustomerProfile(profile.Id)));
+            profile.Description = "changed";
+            Assert.Throws<CimLibInvalidOperationException>(() => profile.Id = "1");
+            Assert.Equal(CimObjectLoadState.LiveModified, profile.LoadState);
+        }
+
+        [Fact]
         public void RefreshFromGatewayReloadsTheStoredValues()
         {
             CimLib cimLib = Gateway.NewCimLib();

@@ -59,7 +59,7 @@ namespace BraneLia.CimLib.Tests
             request.TransactionType = TransactionType.AuthorizeOnly;
             request.CreditCardCode = "999";
             request.OrderInvoiceNumber = "INV-20";
-            request.OrderDescription = "twenty & more";
+            request.OrderDescription = "twenty & more | \\ end";
             request.PurchaseOrderNumber = "PO-7";
             request.IsTaxExempt = true;
             request.IsRecurringBilling = true;
@@ -72,7 +72,7 @@ namespace BraneLia.CimLib.Tests
             Assert.Same(response, request.Response);
             DirectResponseData direct = Direct(response);
             Assert.Equal("auth_only", direct.Values["TransactionType"]);
-            Assert.Equal("twenty & more", direct.Values["Description"]);
+            Assert.Equal("twenty & more | \\ end", direct.Values["Description"]);
             Assert.Equal("PO-7", direct.Values["PONumber"]);
             Assert.Equal("true", direct.Values["TaxExemptFlag"]);
             Assert.Equal("London", direct.Values["ShipToCity"]);
