@@ -110,16 +110,19 @@ namespace BraneLia.CimLib.Tests
             CustomerProfile profile = Gateway.NewStoredProfile(cimLib, "items-1");
             PaymentRequest request = profile.CreatePaymentRequest(profile.PaymentProfiles[0].Id);
             request.OrderLineItems.Add("A1", "Widget", "a widget", 2, 3.25m, true);
-            OrderLineItem removed = request.OrderLineItems.Add("B2", "Gadget", "a gadget", 1, 100m, false);
+            OrderLineItem moved = request.OrderLineItems.Add("B2", "Bolt", "a bolt", 1, 1m, false);
+            OrderLineItem removed = request.OrderLineItems.Add("C3", "Gadget", "a gadget", 1, 100m, false);
             request.OrderLineItems.Remove(removed);
+            request.OrderLineItems.Remove(moved);
+            request.OrderLineItems.Insert(0, moved);
             request.Tax.Name = "VAT";
             request.Tax.Amount = 1.30m;
             request.Freight.Amount = 4m;
             request.Duty.Description = "import";
             request.Duty.Amount = 0.70m;
-            Assert.Equal(6.50m, request.OrderLineItems.TotalAmount);
+            Assert.Equal(7.50m, request.OrderLineItems.TotalAmount);
             request.Amount = request.CalculateTotalAmount(true, true, true, true);
-            Assert.Equal(12.50m, request.Amount);
+            Assert.Equal(13.50m, request.Amount);
 
             GatewayResponse response = request.Submit();
 
@@ -128,7 +131,8 @@ namespace BraneLia.CimLib.Tests
             Assert.Equal("4.00", direct.Values["FreightAmount"]);
             Assert.Equal("0.70", direct.Values["DutyAmount"]);
             string sent = response.RequestText.Replace(" xmlns=\"\"", "");
-            Assert.Contains("<lineItems><itemID>A1</itemID><name>Widget</name><description>a widget</description><quantity>2</quantity><unitPrice>3.25</unitPrice><taxable>true</taxable></lineItems>", sent);
+            Assert.Contains("<tax><name>VAT</name><amount>1.30</amount></tax>", sent);
+            Assert.Contains("</taxable></lineItems><lineItems><itemID>A1</itemID><name>Widget</name><description>a widget</description><quantity>2</quantity><unitPrice>3.25</unitPrice><taxable>true</taxable></lineItems>", sent);
             Assert.DoesNotContain("Gadget", sent);
         }
 
