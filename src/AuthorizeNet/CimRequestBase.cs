@@ -39,7 +39,6 @@ namespace BraneLia.CimLib.AuthorizeNet
             this.requestingObject = requestingObject;
             this.requestType = requestType;
             this.objectType = CimRequestTypeToObjectTypeMap.GetObjectType(requestType);
-            this.XmlDocument = new XmlDocument();
         }
 
         /// <summary>
@@ -112,11 +111,10 @@ namespace BraneLia.CimLib.AuthorizeNet
             metaValues[valueId] = value;
         }
 
+        /// <summary>Drops every value, meta value and child request, as Initialize does.</summary>
         public void Clear()
         {
-            Values = new PropertyValues(schema);
-            metaValues.Clear();
-            dependentRequests.Clear();
+            Initialize();
         }
 
         /// <summary>
