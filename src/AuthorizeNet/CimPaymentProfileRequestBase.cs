@@ -200,8 +200,8 @@ namespace BraneLia.CimLib.AuthorizeNet
             // The three license fields are grouped like billTo: the element is attached only when
             // at least one of them is present.
             bool elementAppendedDriversLicense = false;
-            AppendValueElement(nodeDriversLicense, PropertyId.PaymentProfile_CustomerDriversLicenseState, ref elementAppendedDriversLicense);
             AppendValueElement(nodeDriversLicense, PropertyId.PaymentProfile_CustomerDriversLicenseNumber, ref elementAppendedDriversLicense);
+            AppendValueElement(nodeDriversLicense, PropertyId.PaymentProfile_CustomerDriversLicenseState, ref elementAppendedDriversLicense);
             AppendValueElement(nodeDriversLicense, PropertyId.PaymentProfile_CustomerDriversLicenseDateOfBirth, ref elementAppendedDriversLicense);
             if (elementAppendedDriversLicense)
             {

@@ -94,7 +94,7 @@ namespace BraneLia.CimLib.AuthorizeNet
             if ( textMaps != null && textMaps.ContainsKey( id ) )
             {
                 EnumTextValues enumValues = textMaps[id];
-                if ( enumValues != null )
+                if ( enumValues != null && enumValues.ContainsValue( textValue ) )
                 {
                     returnValue = enumValues.ReverseLookup( textValue );
                 }

@@ -143,8 +143,10 @@ namespace BraneLia.CimLib.Internal
             // Empty and LiveIdOnly fall through with no action, and Save then returns null.
             switch (loadState)
             {
-                // Submit resolves LiveModified to an Update request.
+                // The verb is set to Update, so a verb left by an earlier Get or Validate is not
+                // sent again in place of the change.
                 case CimObjectLoadState.LiveModified:
+                    RequestVerb = CimServiceRequestVerb.Update;
                     response = Submit();
                     break;
 

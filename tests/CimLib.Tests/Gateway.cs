@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using BraneLia.CimLib.Stubs;
 using Xunit;
 
@@ -32,6 +33,16 @@ namespace BraneLia.CimLib.Tests
             cimLib.ApiLogin = Login;
             cimLib.TransactionKey = "test-key";
             return cimLib;
+        }
+
+        /// <summary>Posts a request the library would not write and returns the reply.</summary>
+        internal static string Post(string request)
+        {
+            GC.KeepAlive(standIn);
+            using (WebClient client = new WebClient())
+            {
+                return client.UploadString(new CimLib().GatewayUrl, request);
+            }
         }
 
         internal static PaymentProfile NewCard(CimLib cimLib, string number)

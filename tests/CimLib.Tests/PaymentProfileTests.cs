@@ -55,6 +55,31 @@ namespace BraneLia.CimLib.Tests
             Assert.Equal("XXXX6789", read.BankRoutingNumber);
             Assert.Equal("XXXX4321", read.BankAccountNumber);
             Assert.Equal(ECheckType.WEB, read.ECheckType);
+
+            // An account type the library has no name for reads as Unknown.
+            string reply = Gateway.Post("<createCustomerPaymentProfileRequest xmlns=\"AnetApi/xml/v1/schema/AnetApiSchema.xsd\">"
+                + "<merchantAuthentication><name>test-login</name><transactionKey>test-key</transactionKey></merchantAuthentication>"
+                + "<customerProfileId>" + profile.Id + "</customerProfileId><paymentProfile><payment><bankAccount>"
+                + "<accountType>moneyMarket</accountType><routingNumber>123456789</routingNumber><accountNumber>987654321</accountNumber>"
+                + "<nameOnAccount>Ada Lovelace</nameOnAccount></bankAccount></payment></paymentProfile></createCustomerPaymentProfileRequest>");
+            Assert.Contains("<resultCode>Ok</resultCode>", reply);
+            Assert.Contains(cimLib.GetCustomerProfile(profile.Id).PaymentProfiles, p => p.BankAccountType == BankAccountType.Unknown);
+        }
+
+        [Fact]
+        public void DriversLicenseIsSentNumberBeforeState()
+        {
+            CimLib cimLib = Gateway.NewCimLib();
+            CustomerProfile profile = Gateway.NewStoredProfile(cimLib, "pp-license");
+            PaymentProfile card = Gateway.NewCard(cimLib, "4012888818888");
+            card.CustomerDriversLicenseNumber = "D1234567";
+            card.CustomerDriversLicenseState = "WA";
+
+            profile.PaymentProfiles.Add(card);
+
+            string sent = cimLib.LastResponse.RequestText;
+            int license = sent.IndexOf("<driversLicense");
+            Assert.True(license >= 0 && sent.IndexOf("<number", license) < sent.IndexOf("<state", license));
         }
 
         [Fact]
@@ -90,6 +115,14 @@ namespace BraneLia.CimLib.Tests
 
             card.Company = "Engines";
             card.Save();
+            Assert.Equal(CimServiceRequestType.UpdateCustomerPaymentProfile, cimLib.LastRequestType);
+
+            // A validation the gateway refuses, thrown to the caller, leaves Save an update too.
+            cimLib.ThrowOnGatewayError = true;
+            card.ValidationMode = ValidationMode.None;
+            Assert.Throws<CimLibGatewayException>(() => card.Validate());
+            card.Company = "Looms";
+            Assert.False(card.Save().ErrorsOccurred);
             Assert.Equal(CimServiceRequestType.UpdateCustomerPaymentProfile, cimLib.LastRequestType);
         }
 
