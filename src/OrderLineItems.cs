@@ -75,10 +75,11 @@ public class OrderLineItems : CimLibObjectBase, IList<OrderLineItem> {
     }
 
     /// <summary>
-    /// A null item skips the parent reset and is passed on unchanged to the internal Remove.
+    /// An item that is not in this list keeps its parent and is passed on unchanged to the
+    /// internal Remove.
     /// </summary>
     public bool Remove(OrderLineItem item) {
-      if (item != null) {
+      if (typedWrapped.Contains(item)) {
         item.Wrapped.Parent = null;
       }
       return typedWrapped.Remove(item);

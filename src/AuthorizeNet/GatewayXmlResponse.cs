@@ -136,6 +136,9 @@ namespace BraneLia.CimLib.AuthorizeNet
             XmlNode root = responseXml.DocumentElement;
             XPathHelper helper = parent.XPathHelper;
 
+            // The whole reply goes into Values, and each message into Messages.
+            values = ParseXmlTree( root ) as Dictionary<string, object> ?? values;
+
             // Check if the root element of the response is an Error
             if ( "ErrorResponse" == root.LocalName )
             {
@@ -192,7 +195,7 @@ namespace BraneLia.CimLib.AuthorizeNet
             XPathNavigator node = GetNavigatorFromXPath( nav, mgr, xpath );
             if ( node != null )
             {
-                returnValue = node.InnerXml;
+                returnValue = node.Value;
             }
             return returnValue;
         }

@@ -8,13 +8,13 @@ namespace BraneLia.CimLib.Common
         static ICimService service = null;
 
         /// <summary>
-        /// Only the first call creates the service, so the cimlib passed on every later call is
-        /// ignored and the first one stays bound for the life of the process. The null check has no
-        /// lock, so two threads calling at once can each create an instance.
+        /// The service is kept while the same cimlib asks for it; a call with another cimlib gets a
+        /// new service bound to that one. The check has no lock, so two threads calling at once can
+        /// each create an instance.
         /// </summary>
         internal static ICimService GetService(CimLibInternal cimlib)
         {
-            if (service == null)
+            if (service == null || service.CimLib != cimlib)
             {
                 service = new BraneLia.CimLib.AuthorizeNet.AuthorizeNetCimService(cimlib);
             }

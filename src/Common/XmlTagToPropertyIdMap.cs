@@ -42,7 +42,8 @@ namespace BraneLia.CimLib.Common
 
 		/// <summary>
 		/// Tags for stored payment methods. Card, bank account, driver's license, tax id and
-		/// billing address fields share one flat table keyed only by the element name.
+		/// billing address fields share one flat table keyed by the element name; the license's
+		/// state, whose name the billing address also uses, is keyed by its path.
 		/// </summary>
 		public static readonly XmlTagToPropertyIdDictionary PaymentProfileMap = new XmlTagToPropertyIdDictionary
 		(
@@ -60,7 +61,7 @@ namespace BraneLia.CimLib.Common
 			new KeyValuePair<string, PropertyId>("validationMode", PropertyId.PaymentProfile_ValidationMode),
 			new KeyValuePair<string, PropertyId>("dateOfBirth", PropertyId.PaymentProfile_CustomerDriversLicenseDateOfBirth),
 			new KeyValuePair<string, PropertyId>("number", PropertyId.PaymentProfile_CustomerDriversLicenseNumber),
-			new KeyValuePair<string, PropertyId>("state", PropertyId.PaymentProfile_CustomerDriversLicenseState),
+			new KeyValuePair<string, PropertyId>("driversLicense/state", PropertyId.PaymentProfile_CustomerDriversLicenseState),
 			new KeyValuePair<string, PropertyId>("taxId", PropertyId.PaymentProfile_CustomerTaxId),
 			new KeyValuePair<string, PropertyId>("firstName", PropertyId.PaymentProfile_FirstName),
 			new KeyValuePair<string, PropertyId>("lastName", PropertyId.PaymentProfile_LastName),

@@ -110,15 +110,25 @@ namespace BraneLia.CimLib.Internal
 
                 if (!suspendSubmitOnAdd)
                 {
-                    if (typedInternal.LoadState == CimObjectLoadState.NewModified)
+                    try
                     {
-                        // Only new, unsaved items may be submitted on add; anything already on the
-                        // gateway is rejected below.
-                        response = typedInternal.Submit();
+                        if (typedInternal.LoadState == CimObjectLoadState.NewModified)
+                        {
+                            // Only new, unsaved items may be submitted on add; anything already on
+                            // the gateway is rejected below.
+                            response = typedInternal.Submit();
+                        }
+                        else
+                        {
+                            throw new CimLibInvalidOperationException("Cannot add item to collection that already exists on the gateway.");
+                        }
                     }
-                    else
+                    catch
                     {
-                        throw new CimLibInvalidOperationException("Cannot add item to collection that already exists on the gateway.");
+                        // A refused or failed add also puts both parents back.
+                        typedInternal.Parent = oldInternalParent;
+                        item.Parent = oldPublicParent;
+                        throw;
                     }
                 }
                 else

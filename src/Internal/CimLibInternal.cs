@@ -40,6 +40,7 @@ namespace BraneLia.CimLib.Internal {
     // members for tracing
     TraceSwitch traceConfig;
     string traceFile = string.Empty;
+    TextWriterTraceListener traceListener;
     string traceExceptionType = string.Empty;
     string traceExceptionDescription = string.Empty;
     string assemblyVersion = string.Empty;
@@ -122,9 +123,14 @@ namespace BraneLia.CimLib.Internal {
         if (!string.IsNullOrEmpty(traceFile) &&
             Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(traceFile)))) {
           // OpenOrCreate does not truncate, so a shorter run overwrites the start of an older file
-          // and leaves its tail. Each set adds another listener and none is removed.
+          // and leaves its tail. The listener of an earlier set is removed and closed.
           FileStream stream = new FileStream(traceFile, FileMode.OpenOrCreate, FileAccess.Write);
           TextWriterTraceListener listener = new TextWriterTraceListener(stream);
+          if (traceListener != null) {
+            System.Diagnostics.Trace.Listeners.Remove(traceListener);
+            traceListener.Close();
+          }
+          traceListener = listener;
           System.Diagnostics.Trace.Listeners.Add(listener);
         }
       }

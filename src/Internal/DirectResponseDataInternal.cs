@@ -13,6 +13,7 @@ namespace BraneLia.CimLib.Internal
         #region Private Data Members
         private enum LexState { NoState, InToken, Escaped, EndToken, ERROR };
         private static List<string>         valueNames;
+        private static readonly object      valueNamesLock = new object();
         private String                      responseText;
         private Dictionary<String, Object>  values;
         private bool                        errorsOccurred;
@@ -355,6 +356,8 @@ namespace BraneLia.CimLib.Internal
 
         private static void InitializeResponseValueNames()
         {
+            // The lock keeps another thread from seeing the list before it is filled.
+            lock (valueNamesLock)
             if (null == valueNames)
             {
                 valueNames = new List<string>();

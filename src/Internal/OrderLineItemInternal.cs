@@ -1,4 +1,5 @@
 using System.Text;
+using System.Security;
 using BraneLia.CimLib.Common;
 using BraneLia.CimLib.Interfaces;
 
@@ -81,9 +82,9 @@ namespace BraneLia.CimLib.Internal
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append("<lineItems>");
-                sb.AppendFormat("<itemId>{0}</itemId>", ID);
-                sb.AppendFormat("<name>{0}</name>", Name);
-                sb.AppendFormat("<description>{0}</description>", Description);
+                sb.AppendFormat("<itemId>{0}</itemId>", SecurityElement.Escape(ID));
+                sb.AppendFormat("<name>{0}</name>", SecurityElement.Escape(Name));
+                sb.AppendFormat("<description>{0}</description>", SecurityElement.Escape(Description));
                 sb.AppendFormat("<quantity>{0}</quantity>", Quantity.ToString("F2"));
                 sb.AppendFormat("<unitPrice>{0}</unitPrice>", UnitPrice.ToString("F2"));
                 sb.AppendFormat("<taxable>{0}</taxable>", IsTaxable);
