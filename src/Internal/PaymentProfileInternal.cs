@@ -542,7 +542,7 @@ namespace BraneLia.CimLib.Internal
     public GatewayResponse Validate(string shippingAddressId)
     {
       // Validation is sent through the ordinary Submit path, so the verb must be switched before
-      // Submit builds the request, and back afterwards so a later Save updates.
+      // Submit builds the request. The verb stays Validate afterwards.
       RequestVerb = CimServiceRequestVerb.Validate;
       // The hard cast assumes the parent is a CustomerProfileInternal. Any other parent throws
       // InvalidCastException, and a null parent throws NullReferenceException.
@@ -558,9 +558,7 @@ namespace BraneLia.CimLib.Internal
       // ValidatePaymentProfile_* ids, not PaymentProfile_ValidationMode.
       this.SetValue(PropertyId.ValidatePaymentProfile_validationMode, this.ValidationMode);
 
-      GatewayResponse response = this.Submit();
-      RequestVerb = CimServiceRequestVerb.Unknown;
-      return response;
+      return this.Submit();
     }
 
     /// <summary>
