@@ -6,7 +6,7 @@ namespace BraneLia.CimLib.Common
     internal static class Defaults
     {
         /// <summary>The test gateway; the live one needs a licence.</summary>
-        internal const string GatewayUrl = "https://apitest.authorize.net/xml/v1/request.api";
+        internal const string GatewayUrl = AuthorizeNet.CimUris.TestApi;
 
         /// <summary>Objects carry no user data until a caller sets some.</summary>
         internal static readonly object UserData = null;
