@@ -163,7 +163,7 @@ namespace BraneLia.CimLib.AuthorizeNet
 
             GatewayXmlResponse response = new GatewayXmlResponse(this, rootElement);
             response.ResponseXmlDocument = responseXml;
-            response.Data = CimResponseParser.ParseResponsObject(cimLib, xpathHelper, requestType);
+            response.Data = CimResponseParser.ParseResponseObject(cimLib, xpathHelper, requestType);
             return response;
         }
 

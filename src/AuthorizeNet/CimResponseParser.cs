@@ -22,7 +22,7 @@ namespace BraneLia.CimLib.AuthorizeNet
         /// yield null. A kind not listed throws, so a new request kind needs a case here as well as
         /// an entry in the root element map.
         /// </summary>
-        internal static Object ParseResponsObject(CimLib cimLib, XPathHelper xpathHelper, CimServiceRequestType requestType)
+        internal static Object ParseResponseObject(CimLib cimLib, XPathHelper xpathHelper, CimServiceRequestType requestType)
         {
             Object parsedObject = null;
 
@@ -37,7 +37,7 @@ namespace BraneLia.CimLib.AuthorizeNet
                     break;
 
                 case CimServiceRequestType.CreateCustomerProfileTransaction:
-                    parsedObject = ParseCreateCustomerProfilePaymentResponse(cimLib, xpathHelper);
+                    parsedObject = ParseCreateCustomerProfileTransactionResponse(cimLib, xpathHelper);
                     break;
 
                 case CimServiceRequestType.CreateCustomerShippingAddress:
@@ -140,7 +140,7 @@ namespace BraneLia.CimLib.AuthorizeNet
         /// Handles the profile transaction request kind. The reply is the gateway's direct response
         /// string, returned as null when that string is empty.
         /// </summary>
-        static private Object ParseCreateCustomerProfilePaymentResponse(CimLib cimLib, XPathHelper xpathHelper)
+        static private Object ParseCreateCustomerProfileTransactionResponse(CimLib cimLib, XPathHelper xpathHelper)
         {
             Object results = null;
             if (xpathHelper != null)
@@ -222,20 +222,20 @@ namespace BraneLia.CimLib.AuthorizeNet
                     internalObj.CustomerType = (CustomerType)GetEnumValue(nodeRoot, xpathHelper, "cim:customerType",
                         PropertyId.PaymentProfile_CustomerType, 0);
 
-                    XPathNodeIterator billTolIterator = nodeRoot.Select("cim:billTo", xpathHelper.NamespaceManager);
+                    XPathNodeIterator billToIterator = nodeRoot.Select("cim:billTo", xpathHelper.NamespaceManager);
                     // Only the first billTo element is read; any later ones are ignored.
-                    if (billTolIterator.MoveNext())
+                    if (billToIterator.MoveNext())
                     {
-                        internalObj.FirstName = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:firstName");
-                        internalObj.LastName = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:lastName");
-                        internalObj.Company = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:company");
-                        internalObj.StreetAddress = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:address");
-                        internalObj.City = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:city");
-                        internalObj.State = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:state");
-                        internalObj.Zip = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:zip");
-                        internalObj.Country = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:country");
-                        internalObj.PhoneNumber = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:phoneNumber");
-                        internalObj.FaxNumber = XPathHelper.GetNodeTextFromXPath(billTolIterator.Current, xpathHelper.NamespaceManager, "cim:faxNumber");
+                        internalObj.FirstName = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:firstName");
+                        internalObj.LastName = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:lastName");
+                        internalObj.Company = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:company");
+                        internalObj.StreetAddress = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:address");
+                        internalObj.City = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:city");
+                        internalObj.State = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:state");
+                        internalObj.Zip = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:zip");
+                        internalObj.Country = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:country");
+                        internalObj.PhoneNumber = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:phoneNumber");
+                        internalObj.FaxNumber = XPathHelper.GetNodeTextFromXPath(billToIterator.Current, xpathHelper.NamespaceManager, "cim:faxNumber");
                     }
 
                     XPathNavigator creditCardNode = XPathHelper.GetNavigatorFromXPath(nodeRoot, xpathHelper.NamespaceManager, "cim:payment/cim:creditCard");
@@ -447,10 +447,10 @@ namespace BraneLia.CimLib.AuthorizeNet
             XPathHelper xpathHelper, string xpath, PropertyId propertyId, int defaultValue)
         {
             int result = defaultValue;
-            string cardTypeText = XPathHelper.GetNodeTextFromXPath(nodeRoot, xpathHelper.NamespaceManager, xpath);
-            if (!String.IsNullOrEmpty(cardTypeText))
+            string enumText = XPathHelper.GetNodeTextFromXPath(nodeRoot, xpathHelper.NamespaceManager, xpath);
+            if (!String.IsNullOrEmpty(enumText))
             {
-                result = EnumHelper.GetEnumValueForText(propertyId, cardTypeText, defaultValue);
+                result = EnumHelper.GetEnumValueForText(propertyId, enumText, defaultValue);
             }
             return result;
         }
