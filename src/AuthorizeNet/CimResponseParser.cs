@@ -176,8 +176,7 @@ namespace BraneLia.CimLib.AuthorizeNet
                 XPathNavigator nodeRoot = xpathHelper.GetNavigatorFromXPath("/cim:paymentProfile");
                 if (nodeRoot != null)
                 {
-                    PaymentProfile paymentProfile = ParsePaymentProfileInternalNodes(cimLib, null, xpathHelper, nodeRoot);
-                    results = paymentProfile;
+                    results = ParsePaymentProfileInternalNodes(cimLib, null, xpathHelper, nodeRoot);
                 }
             }
             return results;
@@ -220,7 +219,7 @@ namespace BraneLia.CimLib.AuthorizeNet
                     // When the customer type is missing or has no known text, it falls back to the
                     // enum value 0.
                     internalObj.CustomerType = (CustomerType)GetEnumValue(nodeRoot, xpathHelper, "cim:customerType",
-                        PropertyId.PaymentProfile_CustomerType, 0);
+                        PropertyId.PaymentProfile_CustomerType, (int)CustomerType.Unknown);
 
                     XPathNodeIterator billToIterator = nodeRoot.Select("cim:billTo", xpathHelper.NamespaceManager);
                     // Only the first billTo element is read; any later ones are ignored.
@@ -252,11 +251,11 @@ namespace BraneLia.CimLib.AuthorizeNet
                         if (bankAccountNode != null)
                         {
                             internalObj.BankAccountType = (BankAccountType)GetEnumValue(bankAccountNode, xpathHelper, "cim:accountType",
-                                PropertyId.PaymentProfile_BankAccountType, 0);
+                                PropertyId.PaymentProfile_BankAccountType, (int)BankAccountType.Unknown);
 
                             internalObj.BankNameOnAccount = XPathHelper.GetNodeTextFromXPath(bankAccountNode, xpathHelper.NamespaceManager, "cim:nameOnAccount");
                             internalObj.ECheckType = (ECheckType)GetEnumValue(bankAccountNode, xpathHelper, "cim:echeckType",
-                                PropertyId.PaymentProfile_ECheckType, 0);
+                                PropertyId.PaymentProfile_ECheckType, (int)ECheckType.Unknown);
                             internalObj.BankName = XPathHelper.GetNodeTextFromXPath(bankAccountNode, xpathHelper.NamespaceManager, "cim:bankName");
                             internalObj.BankRoutingNumber = XPathHelper.GetNodeTextFromXPath(bankAccountNode, xpathHelper.NamespaceManager, "cim:routingNumber");
                             internalObj.BankAccountNumber = XPathHelper.GetNodeTextFromXPath(bankAccountNode, xpathHelper.NamespaceManager, "cim:accountNumber");
@@ -358,7 +357,7 @@ namespace BraneLia.CimLib.AuthorizeNet
             {
                 profileIds = xpathHelper.GetStringListFromXPath("//cim:ids");
             }
-            return (Object)profileIds;
+            return profileIds;
         }
 
         /// <summary>
@@ -417,8 +416,7 @@ namespace BraneLia.CimLib.AuthorizeNet
                 XPathNavigator customerAddress = xpathHelper.GetNavigatorFromXPath("/cim:address");
                 if (customerAddress != null)
                 {
-                    CustomerAddress customerAddressObj = ParseCustomerAddressInternalNodes(cimLib, null, xpathHelper, customerAddress);
-                    results = customerAddressObj;
+                    results = ParseCustomerAddressInternalNodes(cimLib, null, xpathHelper, customerAddress);
                 }
             }
             return results;
