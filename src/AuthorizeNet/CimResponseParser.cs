@@ -413,10 +413,10 @@ namespace BraneLia.CimLib.AuthorizeNet
             Object results = null;
             if (xpathHelper != null)
             {
-                XPathNavigator customerAddress = xpathHelper.GetNavigatorFromXPath("/cim:address");
-                if (customerAddress != null)
+                XPathNavigator addressNode = xpathHelper.GetNavigatorFromXPath("/cim:address");
+                if (addressNode != null)
                 {
-                    results = ParseCustomerAddressInternalNodes(cimLib, null, xpathHelper, customerAddress);
+                    results = ParseCustomerAddressInternalNodes(cimLib, null, xpathHelper, addressNode);
                 }
             }
             return results;
