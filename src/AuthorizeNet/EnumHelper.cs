@@ -112,31 +112,31 @@ namespace BraneLia.CimLib.AuthorizeNet
             if ( textMaps == null )
             {
                 textMaps = new EnumTextMaps();
-                EnumTextValues tmp = new EnumTextValues();
+                EnumTextValues bankAccountTypes = new EnumTextValues();
 
-                tmp.Add( (int)BankAccountType.BusinessChecking, "businessChecking" );
-                tmp.Add( (int)BankAccountType.Checking, "checking" );
-                tmp.Add( (int)BankAccountType.Savings, "savings" );
-                textMaps.Add( PropertyId.PaymentProfile_BankAccountType, tmp );
+                bankAccountTypes.Add( (int)BankAccountType.BusinessChecking, "businessChecking" );
+                bankAccountTypes.Add( (int)BankAccountType.Checking, "checking" );
+                bankAccountTypes.Add( (int)BankAccountType.Savings, "savings" );
+                textMaps.Add( PropertyId.PaymentProfile_BankAccountType, bankAccountTypes );
 
-                EnumTextValues tmp2 = new EnumTextValues();
-                tmp2.Add( (int)ECheckType.CCD, "CCD" );
-                tmp2.Add( (int)ECheckType.PPD, "PPD" );
-                tmp2.Add( (int)ECheckType.WEB, "WEB" );
-                textMaps.Add( PropertyId.PaymentProfile_ECheckType, tmp2 );
+                EnumTextValues eCheckTypes = new EnumTextValues();
+                eCheckTypes.Add( (int)ECheckType.CCD, "CCD" );
+                eCheckTypes.Add( (int)ECheckType.PPD, "PPD" );
+                eCheckTypes.Add( (int)ECheckType.WEB, "WEB" );
+                textMaps.Add( PropertyId.PaymentProfile_ECheckType, eCheckTypes );
 
-                EnumTextValues tmp3 = new EnumTextValues();
-                tmp3.Add( (int)CustomerType.Business, "business" );
-                tmp3.Add( (int)CustomerType.Individual, "individual" );
-                textMaps.Add( PropertyId.PaymentProfile_CustomerType, tmp3 );
+                EnumTextValues customerTypes = new EnumTextValues();
+                customerTypes.Add( (int)CustomerType.Business, "business" );
+                customerTypes.Add( (int)CustomerType.Individual, "individual" );
+                textMaps.Add( PropertyId.PaymentProfile_CustomerType, customerTypes );
 
-                EnumTextValues tmp4 = new EnumTextValues();
-                tmp4.Add( (int)ValidationMode.liveMode, "liveMode" );
-                tmp4.Add( (int)ValidationMode.testMode, "testMode" );
-                tmp4.Add( (int)ValidationMode.None, "none" );
-                textMaps.Add( PropertyId.CustomerProfile_ValidationMode, tmp4 );
-                textMaps.Add( PropertyId.PaymentProfile_ValidationMode, tmp4 );
-                textMaps.Add( PropertyId.ValidatePaymentProfile_validationMode, tmp4 );
+                EnumTextValues validationModes = new EnumTextValues();
+                validationModes.Add( (int)ValidationMode.liveMode, "liveMode" );
+                validationModes.Add( (int)ValidationMode.testMode, "testMode" );
+                validationModes.Add( (int)ValidationMode.None, "none" );
+                textMaps.Add( PropertyId.CustomerProfile_ValidationMode, validationModes );
+                textMaps.Add( PropertyId.PaymentProfile_ValidationMode, validationModes );
+                textMaps.Add( PropertyId.ValidatePaymentProfile_validationMode, validationModes );
             }
 
             if ( extendedAmountTypeMap == null )
