@@ -35,7 +35,6 @@ namespace BraneLia.CimLib.AuthorizeNet
         internal static string GetXmlTextForEnumValue(PropertyId id, int enumValue)
         {
             string returnValue = string.Empty;
-            EnumTextMaps textMaps = EnumHelper.TextMaps;
             if ( textMaps != null && textMaps.ContainsKey( id ) )
             {
                 EnumTextValues textValues = textMaps[id];
@@ -90,7 +89,6 @@ namespace BraneLia.CimLib.AuthorizeNet
         internal static int GetEnumValueForText(PropertyId id, string textValue, int defaultValue)
         {
             int returnValue = defaultValue;
-            EnumTextMaps textMaps = EnumHelper.TextMaps;
             if ( textMaps != null && textMaps.ContainsKey( id ) )
             {
                 EnumTextValues enumValues = textMaps[id];
