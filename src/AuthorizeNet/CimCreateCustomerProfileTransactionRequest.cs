@@ -102,12 +102,12 @@ namespace BraneLia.CimLib.AuthorizeNet
                         // The cast assumes the meta value is a boxed ExtendedAmountType; any other
                         // boxed type throws InvalidCastException. Dependent requests without this
                         // meta value are skipped silently.
-                        ExtendedAmountType eatType = 
+                        ExtendedAmountType extendedAmountType = 
                             (ExtendedAmountType)dependentRequest.MetaValues[MetaValueId.ExtendedAmountType];
                         // Output follows the order of the dependent list, not a fixed tax, duty,
                         // shipping order. A list holding Freight and then Tax emits shipping
                         // before tax. Types other than these three emit nothing.
-                        switch (eatType)
+                        switch (extendedAmountType)
                         {
                             case ExtendedAmountType.Tax:
                                 EmitDependentRequest(
@@ -363,18 +363,18 @@ namespace BraneLia.CimLib.AuthorizeNet
             string transactionTypeElementName = string.Empty;
 
             // defaults to AuthCapture
-            TransactionType enumeratedValue = TransactionType.AuthorizeAndCapture;
+            TransactionType transactionType = TransactionType.AuthorizeAndCapture;
             // Without a TransactionType meta value, the request is an authorize-and-capture.
             if (metaValues.ContainsKey(MetaValueId.TransactionType))
             {
                 // A stored value must be a boxed TransactionType, or the cast throws
                 // InvalidCastException.
-                enumeratedValue = (TransactionType)metaValues[MetaValueId.TransactionType];
+                transactionType = (TransactionType)metaValues[MetaValueId.TransactionType];
             }
 
             // Each transaction type maps to exactly one element name; for example, Refund gives
             // profileTransRefund and Void gives profileTransVoid.
-            switch (enumeratedValue)
+            switch (transactionType)
             {
                 case TransactionType.AuthorizeAndCapture:
                     transactionTypeElementName = "profileTransAuthCapture";
