@@ -241,11 +241,10 @@ namespace BraneLia.CimLib.AuthorizeNet
 
             // Append each custom field
             // collect the name value pairs
-            object valueObject = GetMetaValue(MetaValueId.TransactionCustomFields);
             // The as cast yields null when the meta value is missing or is not a string-to-string
             // dictionary, and then custom fields are skipped. Pairs are written in the
             // dictionary's enumeration order.
-            Dictionary<string, string> customFields = valueObject as Dictionary<string, string>;
+            Dictionary<string, string> customFields = GetMetaValue(MetaValueId.TransactionCustomFields) as Dictionary<string, string>;
             if (null != customFields)
             {
                 foreach (KeyValuePair<string, string> kvp in customFields)
