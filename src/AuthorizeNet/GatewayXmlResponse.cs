@@ -19,7 +19,7 @@ namespace BraneLia.CimLib.AuthorizeNet
             errorsOccurred = false;
             result = GatewayResponseResultCode.Unknown;
 
-            subscriptionId = string.Empty;
+            transactionId = string.Empty;
             data = null;
         }
 
@@ -71,7 +71,7 @@ namespace BraneLia.CimLib.AuthorizeNet
 
         public string TransactionId
         {
-            get { return subscriptionId; }
+            get { return transactionId; }
         }
 
 
@@ -358,7 +358,7 @@ namespace BraneLia.CimLib.AuthorizeNet
         private string reasonCode;
         private string reasonText;
 
-        private string subscriptionId;
+        private string transactionId;
 
         private string referenceId;
 
