@@ -323,7 +323,7 @@ namespace BraneLia.CimLib.AuthorizeNet
                 bool itemIsString = ( obj is System.String );
 
                 if ( !itemIsString && !itemIsDictionary ) { break; }
-                else if (!itemIsDictionary && itemIsLast != false )
+                else if (!itemIsDictionary && itemIsLast )
                 {
                     value = (string)holder[path[index]];
                     if ( !string.IsNullOrEmpty( value ) )
