@@ -253,10 +253,10 @@ namespace BraneLia.CimLib.Common
             DateTime value = new DateTime();
             string xpathResult = GetNodeTextFromXPath(nav, mgr, xpath);
 
-            DateTime longValue;
-            if (!String.IsNullOrEmpty(xpathResult) && DateTime.TryParse(xpathResult, out longValue))
+            DateTime dateValue;
+            if (!String.IsNullOrEmpty(xpathResult) && DateTime.TryParse(xpathResult, out dateValue))
             {
-                value = longValue;
+                value = dateValue;
             }
 
             return value;
