@@ -43,62 +43,62 @@ namespace BraneLia.CimLib.Internal
 		
 		public string FirstName
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_FirstName, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_FirstName, string.Empty); }
 			// Every setter marks the address dirty, even when the new value equals the old one.
 			set { SetValue(PropertyId.CustomerAddress_FirstName, value); IsDirty = true; }
 		}
 		
 		public string LastName
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_LastName, string.Empty); } 
+			get { return GetValue(PropertyId.CustomerAddress_LastName, string.Empty); } 
 			set { SetValue(PropertyId.CustomerAddress_LastName, value); IsDirty = true; }
 		}
 		
 		public string Company
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_Company, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_Company, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_Company, value); IsDirty = true; }
 		}
 		
 		public string StreetAddress
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_Address, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_Address, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_Address, value); IsDirty = true; }
 		}
 		
 		public string City
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_City, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_City, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_City, value); IsDirty = true; }
 		}
 		
 		public string State
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_State, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_State, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_State, value); IsDirty = true; }
 		}
 		
 		public string Zip
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_Zip, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_Zip, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_Zip, value); IsDirty = true; }
 		}
 		
 		public string Country
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_Country, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_Country, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_Country, value); IsDirty = true; }
 		}
 		
 		public string FaxNumber
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_FaxNumber, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_FaxNumber, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_FaxNumber, value); IsDirty = true; }
 		}
 		
 		public string PhoneNumber
 		{
-			get { return (string)GetValue(PropertyId.CustomerAddress_PhoneNumber, string.Empty); }
+			get { return GetValue(PropertyId.CustomerAddress_PhoneNumber, string.Empty); }
 			set { SetValue(PropertyId.CustomerAddress_PhoneNumber, value); IsDirty = true; }
 		}
 

@@ -52,19 +52,19 @@ namespace BraneLia.CimLib.Internal
 
         public string MerchantCustomerId
         {
-            get { return (string)GetValue(PropertyId.CustomerProfile_MerchantCustomerId, string.Empty); }
+            get { return GetValue(PropertyId.CustomerProfile_MerchantCustomerId, string.Empty); }
             set { SetValue(PropertyId.CustomerProfile_MerchantCustomerId, value); IsDirty = true; }
         }
 
         public string Description
         {
-            get { return (string)GetValue(PropertyId.CustomerProfile_Description, string.Empty); }
+            get { return GetValue(PropertyId.CustomerProfile_Description, string.Empty); }
             set { SetValue(PropertyId.CustomerProfile_Description, value); IsDirty = true; }
         }
 
         public string Email
         {
-            get { return (string)GetValue(PropertyId.CustomerProfile_Email, string.Empty); }
+            get { return GetValue(PropertyId.CustomerProfile_Email, string.Empty); }
             set { SetValue(PropertyId.CustomerProfile_Email, value); IsDirty = true; }
         }
 
