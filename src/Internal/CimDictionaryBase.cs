@@ -254,7 +254,7 @@ namespace BraneLia.CimLib.Internal
 
             // The item is fetched by building a throwaway Get request object holding only the id;
             // it never enters this collection.
-            gatewayResponse = cimLibInternal.SubmitRequest((CimLibObjectBase)requestObject.Wrapper<TValue>(), request, requestObject.UniqueId);
+            gatewayResponse = cimLibInternal.SubmitRequest(requestObject.Wrapper<TValue>(), request, requestObject.UniqueId);
 
             if (!gatewayResponse.ErrorsOccurred)
             {

@@ -62,7 +62,7 @@ namespace BraneLia.CimLib.Internal
         {
         }
 
-        internal CimLibObjectInternalBase(CimLibObjectBase wrapper, CimLibObjectType libObjectType) : this(wrapper, libObjectType, (ICimLibObjectInternal)null)
+        internal CimLibObjectInternalBase(CimLibObjectBase wrapper, CimLibObjectType libObjectType) : this(wrapper, libObjectType, null)
         {
         }
 

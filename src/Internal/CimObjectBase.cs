@@ -519,7 +519,7 @@ namespace BraneLia.CimLib.Internal
 
             CimServiceRequestVerb verb = RequestTypeMapper.GetServiceVerb(requestType);
             // A null parent request makes this a top-level request rather than a dependent one.
-            CimApi.ICimRequest request = service.CreateRequest((CimApi.ICimRequest)null, parent.Wrapper<PublicType>(), requestType);
+            CimApi.ICimRequest request = service.CreateRequest(null, parent.Wrapper<PublicType>(), requestType);
 
             // Every top-level request carries the login and transaction key of the given
             // CimLibInternal instance.
@@ -574,7 +574,7 @@ namespace BraneLia.CimLib.Internal
                             {
                                 result = validateResponse.CustomerProfileId;
 
-                                CustomerProfileInternal cp = (object)this as CustomerProfileInternal;
+                                CustomerProfileInternal cp = this as CustomerProfileInternal;
                                 if (cp != null)
                                 {
                                     // Ids are matched to children by position, so the counts must

@@ -31,7 +31,7 @@ namespace BraneLia.CimLib.Internal
         /// the wrapper.
         /// </summary>
         internal CustomerProfileInternal(CustomerProfile wrapper, CimLibInternal parent, CimServiceRequestVerb requestVerb)
-            : base(wrapper, CimLibObjectType.CustomerProfile, parent, (ICimLibObjectInternal)parent, CimObjectType.CustomerProfile, requestVerb)
+            : base(wrapper, CimLibObjectType.CustomerProfile, parent, parent, CimObjectType.CustomerProfile, requestVerb)
         {
             // The contained collections constructed here need to reach the wrapper object,
             // so the wrapper is given access to this internal object first.
