@@ -569,10 +569,10 @@ namespace BraneLia.CimLib.Internal
 
                     case CimObjectType.CustomerProfile:
                         {
-                            CreateCustomerProfileResponseData validateResponse = response.ReturnData as CreateCustomerProfileResponseData;
-                            if (validateResponse != null)
+                            CreateCustomerProfileResponseData createResponse = response.ReturnData as CreateCustomerProfileResponseData;
+                            if (createResponse != null)
                             {
-                                result = validateResponse.CustomerProfileId;
+                                result = createResponse.CustomerProfileId;
 
                                 CustomerProfileInternal cp = this as CustomerProfileInternal;
                                 if (cp != null)
@@ -580,26 +580,26 @@ namespace BraneLia.CimLib.Internal
                                     // Ids are matched to children by position, so the counts must
                                     // agree. For example, 2 payment profiles need exactly 2 ids,
                                     // where PaymentProfileIds[0] goes to PaymentProfiles[0].
-                                    if (validateResponse.PaymentProfileIds.Count != cp.PaymentProfiles.Count)
+                                    if (createResponse.PaymentProfileIds.Count != cp.PaymentProfiles.Count)
                                     {
                                         throw new CimLibInvalidOperationException("Different number of profile ids returned from gateway than PaymentProfiles in createCustomerProfile request.");
                                     }
-                                    for (int i = 0; i < validateResponse.PaymentProfileIds.Count; i++)
+                                    for (int i = 0; i < createResponse.PaymentProfileIds.Count; i++)
                                     {
                                         // Each assignment goes through the child's Id setter and
                                         // runs its IdSet transition, which throws if that child's
                                         // state rejects an id; the collection then keys the child
                                         // by that id, and the child is in sync with the gateway.
-                                        cp.PaymentProfiles.Wrapped.SetGatewayId(cp.PaymentProfiles[i], validateResponse.PaymentProfileIds[i]);
+                                        cp.PaymentProfiles.Wrapped.SetGatewayId(cp.PaymentProfiles[i], createResponse.PaymentProfileIds[i]);
                                     }
 
-                                    if (validateResponse.ShippingAddressIds.Count != cp.ShipToAddresses.Count)
+                                    if (createResponse.ShippingAddressIds.Count != cp.ShipToAddresses.Count)
                                     {
                                         throw new CimLibInvalidOperationException("Different number of address ids returned from gateway than CustomerAddresses in createCustomerProfile request.");
                                     }
-                                    for (int i = 0; i < validateResponse.ShippingAddressIds.Count; i++)
+                                    for (int i = 0; i < createResponse.ShippingAddressIds.Count; i++)
                                     {
-                                        cp.ShipToAddresses.Wrapped.SetGatewayId(cp.ShipToAddresses[i], validateResponse.ShippingAddressIds[i]);
+                                        cp.ShipToAddresses.Wrapped.SetGatewayId(cp.ShipToAddresses[i], createResponse.ShippingAddressIds[i]);
                                     }
                                 }
                             }
