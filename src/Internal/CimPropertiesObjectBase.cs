@@ -64,20 +64,20 @@ namespace BraneLia.CimLib.Internal {
       // this method copies all values known into the
       // target object.  Used when basic info is loaded into a complete object when an
       // operation needs it.
-      CimObjectBase<PublicType> targetwrapper = null;
+      CimObjectBase<PublicType> targetObject = null;
       try {
-        targetwrapper = target as CimObjectBase<PublicType>;
-        if (targetwrapper != null) {
+        targetObject = target as CimObjectBase<PublicType>;
+        if (targetObject != null) {
           // suspend lazy loading while the values are copied
-          targetwrapper.SuspendLazyLoading = true;
+          targetObject.SuspendLazyLoading = true;
         }
         foreach (KeyValuePair<PropertyId, object> valPair in values) {
           target.SetValue(valPair.Key, valPair.Value);
         }
       } finally {
-        if (targetwrapper != null) {
+        if (targetObject != null) {
           // be sure to return it to normal if we set it above.
-          targetwrapper.SuspendLazyLoading = false;
+          targetObject.SuspendLazyLoading = false;
         }
       }
     }
