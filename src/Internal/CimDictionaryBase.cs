@@ -350,10 +350,10 @@ namespace BraneLia.CimLib.Internal
             switch (libObjectType)
             {
                 case CimLibObjectType.CustomerAddresses:
-                    CustomerAddresses customerAddress = this.Wrapper<CustomerAddresses>();
+                    CustomerAddresses customerAddresses = this.Wrapper<CustomerAddresses>();
 
-                    if (customerAddress != null)
-                        retVal = customerAddress.Parent;
+                    if (customerAddresses != null)
+                        retVal = customerAddresses.Parent;
                     break;
                 case CimLibObjectType.CustomerProfiles:
                     CustomerProfiles customerProfiles = this.Wrapper<CustomerProfiles>();
