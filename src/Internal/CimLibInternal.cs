@@ -378,7 +378,7 @@ namespace BraneLia.CimLib.Internal {
         if (direct != null)
         {
             // Links the direct-response data back to the response that carries it.
-            direct.Wrapped.Parent = lastResponse.Internal;;
+            direct.Wrapped.Parent = lastResponse.Internal;
         }
       }
       
