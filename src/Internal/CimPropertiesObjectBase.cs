@@ -34,7 +34,6 @@ namespace BraneLia.CimLib.Internal {
       isDirty = false;
       // Set the enable flag so it can be edited - locked
       locked = false;
-      isDirty = false;
       // set the constraints for this object type - constraints
       constraints = service.GetObjectTypeConstraints(objectType);
     }
