@@ -9,7 +9,7 @@ namespace BraneLia.CimLib.Internal
         /// GatewayResponseResultCode.
         /// </summary>
         internal const int Approved = 1;
-        internal const int Declinde = 2;
+        internal const int Declined = 2;
         internal const int Error = 3;
         internal const int Pending = 4;
     }
