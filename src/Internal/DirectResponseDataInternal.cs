@@ -145,12 +145,12 @@ namespace BraneLia.CimLib.Internal
                 values.Add(valueName, token);
             }
 
-            reasonCode = (string)values[valueNames[2]];
-            reasonText = (string)values[valueNames[3]];
-            approvalCode = (string)values[valueNames[4]];
-            transactionID = (string)values[valueNames[6]];
+            reasonCode = (string)values[valueNames[TransactionResponseIndex.ReasonCode]];
+            reasonText = (string)values[valueNames[TransactionResponseIndex.ReasonText]];
+            approvalCode = (string)values[valueNames[TransactionResponseIndex.ApprovalCode]];
+            transactionID = (string)values[valueNames[TransactionResponseIndex.TransactionID]];
 
-            ProcessResponseCode((string)values[valueNames[0]]);
+            ProcessResponseCode((string)values[valueNames[TransactionResponseIndex.Code]]);
         }
 
         private List<String> TokenizeReponseText()
@@ -280,22 +280,22 @@ namespace BraneLia.CimLib.Internal
                 {
                     switch (code)
                     {
-                        case 1 : // 1 = Approved
+                        case TransactionResponseCodes.Approved : // 1 = Approved
                             errorsOccurred = false;
                             result = GatewayResponseResultCode.Success;
                             break;
 
-                        case 2 : // 2 = Declined
+                        case TransactionResponseCodes.Declined : // 2 = Declined
                             errorsOccurred = true;
                             result = GatewayResponseResultCode.Declined;
                             break;
                 
-                        case 3 : // 3 = Error
+                        case TransactionResponseCodes.Error : // 3 = Error
                             errorsOccurred = true;
                             result = GatewayResponseResultCode.Error;
                             break;
 
-                        case 4 : // 4 = Held for Review
+                        case TransactionResponseCodes.Pending : // 4 = Held for Review
                             errorsOccurred = false;
                             result = GatewayResponseResultCode.Pending;
                             break;
@@ -322,11 +322,11 @@ namespace BraneLia.CimLib.Internal
         private DirectResponseHashResult ValidateMD5Hash(DirectResponseHashType hashType, String hashKey)
         {
             DirectResponseHashResult    result = DirectResponseHashResult.NoneReturned;
-            String receivedHash = (String)values[valueNames[37]];
+            String receivedHash = (String)values[valueNames[TransactionResponseIndex.MD5Hash]];
 
             if (!String.IsNullOrEmpty(receivedHash))
             {
-                String amount = (String)values[valueNames[9]];
+                String amount = (String)values[valueNames[TransactionResponseIndex.Amount]];
                 String textToHash = String.Format("{0}{1}{2}{3}", hashKey, cimLibInternal.ApiLogin, transactionID, amount);
 
                 result = DirectResponseHashResult.NoMatch;
