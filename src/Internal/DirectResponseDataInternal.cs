@@ -125,7 +125,7 @@ namespace BraneLia.CimLib.Internal
             int customNameIndex = 1;
             values.Clear();
 
-            List<String> tokens = TokenizeReponseText();
+            List<String> tokens = TokenizeResponseText();
 
             String valueName;
 
@@ -153,7 +153,7 @@ namespace BraneLia.CimLib.Internal
             ProcessResponseCode((string)values[valueNames[TransactionResponseIndex.Code]]);
         }
 
-        private List<String> TokenizeReponseText()
+        private List<String> TokenizeResponseText()
         {
             List<String> tokens = new List<String>();
 
@@ -331,11 +331,11 @@ namespace BraneLia.CimLib.Internal
 
                 result = DirectResponseHashResult.NoMatch;
 
-                MD5CryptoServiceProvider x = new MD5CryptoServiceProvider();
+                MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 
                 UTF8Encoding ByteConverter = new UTF8Encoding();
 
-                byte[] hashBytes = x.ComputeHash(ByteConverter.GetBytes(textToHash));
+                byte[] hashBytes = md5.ComputeHash(ByteConverter.GetBytes(textToHash));
 
                 StringBuilder builder = new StringBuilder();
 
