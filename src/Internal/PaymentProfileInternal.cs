@@ -576,7 +576,6 @@ namespace BraneLia.CimLib.Internal
     /// </summary>
     public GatewayResponse SubmitPayment(decimal amount, string invoiceNumber, string invoiceDescription)
     {
-      CimLibInternal cimLib = this.cimLibInternal;
       PaymentRequest paymentRequest = CreatePaymentRequest();
       paymentRequest.Amount = amount;
       if (!string.IsNullOrEmpty(invoiceNumber))
@@ -591,10 +590,10 @@ namespace BraneLia.CimLib.Internal
 
       // LastResponse is cleared first so that the value returned belongs to this submit and not to
       // an earlier call.
-      cimLib.ClearLastResponse();
+      cimLibInternal.ClearLastResponse();
       paymentRequest.Submit();
 
-      return cimLib.LastResponse;
+      return cimLibInternal.LastResponse;
     }
 
     /// <summary>
