@@ -74,7 +74,7 @@ namespace BraneLia.CimLib.Internal
       {
         // Enum properties go through the object overload, so Unknown is returned whenever no value
         // has been stored yet.
-        return (CustomerType) this.GetValue(PropertyId.PaymentProfile_CustomerType, (object) CustomerType.Unknown);
+        return (CustomerType) this.GetValue(PropertyId.PaymentProfile_CustomerType, CustomerType.Unknown);
       }
       set
       {
@@ -222,7 +222,7 @@ namespace BraneLia.CimLib.Internal
     {
       get
       {
-        return (BankAccountType) this.GetValue(PropertyId.PaymentProfile_BankAccountType, (object) BankAccountType.Unknown);
+        return (BankAccountType) this.GetValue(PropertyId.PaymentProfile_BankAccountType, BankAccountType.Unknown);
       }
       set
       {
@@ -270,7 +270,7 @@ namespace BraneLia.CimLib.Internal
     {
       get
       {
-        return (ECheckType) this.GetValue(PropertyId.PaymentProfile_ECheckType, (object) ECheckType.Unknown);
+        return (ECheckType) this.GetValue(PropertyId.PaymentProfile_ECheckType, ECheckType.Unknown);
       }
       set
       {
@@ -286,7 +286,7 @@ namespace BraneLia.CimLib.Internal
     {
       get
       {
-        return (ValidationMode) this.GetValue(PropertyId.PaymentProfile_ValidationMode, (object) ValidationMode.Unknown);
+        return (ValidationMode) this.GetValue(PropertyId.PaymentProfile_ValidationMode, ValidationMode.Unknown);
       }
       set
       {
