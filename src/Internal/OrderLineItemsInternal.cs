@@ -34,9 +34,9 @@ namespace BraneLia.CimLib.Internal
         {
             this.wrapper = wrapper;
             this.cimLibInternal = cimLibInternal;
-            // cimLibInternal must not be null here; the cast to ICimLibObjectInternal reaches
-            // Wrapper<CimLib>, and the stored result is shared by every item this list creates.
-            this.cimLib = (cimLibInternal as ICimLibObjectInternal).Wrapper<CimLib>();
+            // cimLibInternal must not be null here; the stored result of Wrapper<CimLib> is shared
+            // by every item this list creates.
+            this.cimLib = cimLibInternal.Wrapper<CimLib>();
             this.parent = parent;
         }
         #endregion Constructors && Destructors
