@@ -74,7 +74,7 @@ namespace BraneLia.CimLib.Internal
     /// <param name="customerProfile">CustomerProfile object reference</param>
     /// <param name="paymentProfileId">ID of an established gateway payment profile</param>
     internal PaymentRequestInternal(PaymentRequest wrapper, CimLibInternal cimLib, CustomerProfileInternal customerProfile, string paymentProfileId)
-      : this(wrapper, cimLib, null as PaymentProfileInternal)
+      : this(wrapper, cimLib, null)
     {
       // Runs after the chained constructor, whose null parent skips the Id setup, so both Ids come
       // only from these arguments.
@@ -90,7 +90,7 @@ namespace BraneLia.CimLib.Internal
     /// <param name="customerProfileId">CustomerProfileId of an established gateway customer profile</param>
     /// <param name="paymentProfileId">ID of an established gateway payment profile</param>
     internal PaymentRequestInternal(PaymentRequest wrapper, CimLibInternal cimLib, string customerProfileId, string paymentProfileId)
-      : this(wrapper, cimLib, null as PaymentProfileInternal)
+      : this(wrapper, cimLib, null)
     {
       CustomerProfileId = customerProfileId;
       PaymentProfileId = paymentProfileId;
