@@ -3,7 +3,6 @@ using System;
 using BraneLia.CimLib.AuthorizeNet;
 using BraneLia.CimLib.Common;
 using BraneLia.CimLib.Internal;
-using BraneLia.CimLib.Properties;
 
 namespace BraneLia.CimLib {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using BraneLia.CimLib.AuthorizeNet;
 using BraneLia.CimLib.Internal;
-using BraneLia.CimLib.Properties;
 
 namespace BraneLia.CimLib {
     /// <summary>
