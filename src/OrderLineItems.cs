@@ -89,16 +89,12 @@ public class OrderLineItems : CimLibObjectBase, IList<OrderLineItem> {
 
     #region IEnumerable<OrderLineItem> Members
 
-    /// <summary>
-    /// The cast throws InvalidCastException at runtime if the internal enumerator is not typed for
-    /// OrderLineItem.
-    /// </summary>
-    public IEnumerator<OrderLineItem> GetEnumerator() { return (IEnumerator<OrderLineItem>)typedWrapped.GetEnumerator(); }
+    public IEnumerator<OrderLineItem> GetEnumerator() { return typedWrapped.GetEnumerator(); }
     
     #endregion
     #region IEnumerable Members
 
-    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return (System.Collections.IEnumerator)typedWrapped.GetEnumerator(); }
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return typedWrapped.GetEnumerator(); }
 
     #endregion
 }
