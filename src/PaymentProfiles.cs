@@ -290,9 +290,9 @@ namespace BraneLia.CimLib
             }
             // The first element is written again here; this is harmless because it has the same
             // value.
-            for (int index2 = 0; index2 < Count; index2++)
+            for (int i = 0; i < Count; i++)
             {
-                array.SetValue(this[index2], index + index2);
+                array.SetValue(this[i], index + i);
             }
         }
 
