@@ -6,7 +6,7 @@ using BraneLia.CimLib.Internal;
 
 namespace BraneLia.CimLib.AuthorizeNet
 {
-    internal class EnumEnumValues : Dictionary<string, int>
+    internal class TextEnumValues : Dictionary<string, int>
     {
     }
 
@@ -16,7 +16,7 @@ namespace BraneLia.CimLib.AuthorizeNet
     /// </summary>
     internal class EnumTextValues : Dictionary<int, string>
     {
-        private EnumEnumValues reverseDictionary;
+        private TextEnumValues reverseDictionary;
 
         internal EnumTextValues()
         {
@@ -29,7 +29,7 @@ namespace BraneLia.CimLib.AuthorizeNet
             // lookup are not seen by it. Duplicate text values throw while it is being built.
             if (reverseDictionary == null)
             {
-                reverseDictionary = new EnumEnumValues();
+                reverseDictionary = new TextEnumValues();
                 foreach (KeyValuePair<int, string> pair in this)
                 {
                     reverseDictionary.Add(pair.Value, pair.Key);
